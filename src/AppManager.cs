@@ -108,7 +108,7 @@ public class AppManager : MonoBehaviour
 
                 // While the player type is NONE, the state stays START or RESUME, so this check
                 // runs again every frame until a type is set.
-                if (FindObjectOfType<Player>().GetPlayerType() != Player.TYPE.NONE)
+                if (playerClass.GetPlayerType() != Player.TYPE.NONE)
                 {
                     if (waterManager.isAlive() && foodManager.isAlive())
                     {
