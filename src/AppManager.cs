@@ -320,9 +320,13 @@ public class AppManager : MonoBehaviour
         }
         else
         {
-            // Resuming makes the next frame clear notifications and check whether the pet is still
-            // alive.
-            state = STATE.RESUME;
+            // Resuming clears the notifications. From NORMAL the next frame checks whether the pet is
+            // still alive; a dialog or other flow in progress keeps its state.
+            Notification.ResetAllLocalNotifications();
+            if (state == STATE.NORMAL)
+            {
+                state = STATE.RESUME;
+            }
         }
     }
 

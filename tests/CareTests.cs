@@ -70,7 +70,7 @@ public class CareTests : GameTest
 		WithPet();
 		DaysAgo("growStartTime", 12);
 		Program.Start();
-		Play("ok");
+		Play("ok", "pause", "resume");
 		Assert.Equal(AppManager.STATE.WAITING, App.state);
 		Play(answer);
 		Assert.Equal(AppManager.STATE.NORMAL, App.state);
@@ -90,7 +90,11 @@ public class CareTests : GameTest
 		Assert.False(App.player.activeSelf);
 		Assert.Contains(Define.PLAYER_NAMES[2], Dialog.titleText.text);
 
-		Play("pause", "resume", "ok");
+		Play("pause");
+		Host.Pause(false);
+		Assert.Equal(AppManager.STATE.CANT_UPDATE_WAITING, App.state);
+		Assert.Empty(Notification.scheduled);
+		Play("ok");
 		Assert.Equal(0, PlayerPrefs.GetInt("playerType"));
 		Assert.NotNull(Find<PlayerSelectPanel>());
 		Assert.Equal(AppManager.STATE.NORMAL, App.state);
