@@ -198,8 +198,8 @@ public class AppManager : MonoBehaviour
             Define.NORMAL_DIALOG_SELECT_TEXT_3
             );
         DialogManager.Instance.ShowSubmitDialog(
-            isLangJa ? "あなたの" + Define.DEFAULA_PLAYE_NAME + "を育てましょう" : "Grow your " + Define.DEFAULA_PLAYE_NAME + "!",
-            isLangJa ? "育て方はとっても簡単です。\n四日に一度は餌をやり、一週間に一度は水を交換しましょう。\n" + Define.DEFAULA_PLAYE_NAME + "は毎日少しずつ大きくなります。" : "Care of " + Define.DEFAULA_PLAYE_NAME + " is very easy.\nFeed your " + Define.DEFAULA_PLAYE_NAME + " once every four days and change the water once a week.",
+            isLangJa ? "あなたの" + Define.DEFAULT_PLAYER_NAME + "を育てましょう" : "Grow your " + Define.DEFAULT_PLAYER_NAME + "!",
+            isLangJa ? "育て方はとっても簡単です。\n四日に一度は餌をやり、一週間に一度は水を交換しましょう。\n" + Define.DEFAULT_PLAYER_NAME + "は毎日少しずつ大きくなります。" : "Care of " + Define.DEFAULT_PLAYER_NAME + " is very easy.\nFeed your " + Define.DEFAULT_PLAYER_NAME + " once every four days and change the water once a week.",
             delegate(bool result)
             {
                 DialogManager.Instance.SetLabel(
@@ -208,8 +208,8 @@ public class AppManager : MonoBehaviour
                     Define.NORMAL_DIALOG_SELECT_TEXT_3
                     );
                 DialogManager.Instance.ShowSubmitDialog(
-                    isLangJa ? "さっそく餌をあげてみましょう" : "First, Let's feed your " + Define.DEFAULA_PLAYE_NAME + ".",
-                    isLangJa ? Define.DEFAULA_PLAYE_NAME + "は少しおなかが減っているようです。\n満腹になるまで餌をあげましょう。" : Define.DEFAULA_PLAYE_NAME + " looks a little hungry.\nFeed it until full.",
+                    isLangJa ? "さっそく餌をあげてみましょう" : "First, Let's feed your " + Define.DEFAULT_PLAYER_NAME + ".",
+                    isLangJa ? Define.DEFAULT_PLAYER_NAME + "は少しおなかが減っているようです。\n満腹になるまで餌をあげましょう。" : Define.DEFAULT_PLAYER_NAME + " looks a little hungry.\nFeed it until full.",
                     delegate(bool nextresult){ }
                 );
             }
@@ -217,7 +217,7 @@ public class AppManager : MonoBehaviour
 
         // The water is set clean and play resumes right away, without waiting for the dialogs to
         // close.
-        waterManager.SetWaterCleen();
+        waterManager.SetWaterClean();
         state = STATE.NORMAL;
     }
 
@@ -302,7 +302,7 @@ public class AppManager : MonoBehaviour
             Define.NORMAL_DIALOG_SELECT_TEXT_3
             );
         DialogManager.Instance.ShowSubmitDialog(
-            isLangJa ? playerName + "は死んでしまいました……。\n新しい" + Define.DEFAULA_PLAYE_NAME + "を育てましょう。" : "Your " + playerName + " has died.\nLet's grow the new one.",
+            isLangJa ? playerName + "は死んでしまいました……。\n新しい" + Define.DEFAULT_PLAYER_NAME + "を育てましょう。" : "Your " + playerName + " has died.\nLet's grow the new one.",
             delegate(bool result)
             {
                 state = STATE.RESET;
@@ -362,7 +362,7 @@ public class AppManager : MonoBehaviour
         DialogManager.Instance.SetLabel(Define.NORMAL_DIALOG_SELECT_TEXT_1, Define.NORMAL_DIALOG_SELECT_TEXT_2, Define.NORMAL_DIALOG_SELECT_TEXT_3);
         DialogManager.Instance.ShowSelectDialog(
             isLangJa ? "水槽を大きくしますか？" : "Do you want to increase the water tank?",
-            isLangJa ? "（水槽を大きくすると、" + Define.DEFAULA_PLAYE_NAME + "が今までより小さく見えます）" : "(*" + Define.DEFAULA_PLAYE_NAME + " will look smaller than now.)",
+            isLangJa ? "（水槽を大きくすると、" + Define.DEFAULT_PLAYER_NAME + "が今までより小さく見えます）" : "(*" + Define.DEFAULT_PLAYER_NAME + " will look smaller than now.)",
             delegate(bool result)
             {
                 // On acceptance the state is left as WAITING here. Only a refusal returns it to

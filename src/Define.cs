@@ -14,9 +14,9 @@ public static class Define
 	public static readonly string REVIEW_DIALOG_SELECT_TEXT_2 = isLangJa ? "レビューする" : "Review";
 	public static readonly string REVIEW_DIALOG_SELECT_TEXT_3 = isLangJa ? "あとで" : "Later";
 
-	public static readonly string DEFAULA_PLAYE_NAME = isLangJa ? "金魚" : "Goldfish";
+	public static readonly string DEFAULT_PLAYER_NAME = isLangJa ? "金魚" : "Goldfish";
 	// The name of each Player.TYPE, by its id.
-	public static readonly string[] PLAYER_NAMES = isLangJa ? new[] { DEFAULA_PLAYE_NAME, "和金", "琉金", "出目金" } : new[] { DEFAULA_PLAYE_NAME, "Wakin", "Ryukin", "Demekin" };
+	public static readonly string[] PLAYER_NAMES = isLangJa ? new[] { DEFAULT_PLAYER_NAME, "和金", "琉金", "出目金" } : new[] { DEFAULT_PLAYER_NAME, "Wakin", "Ryukin", "Demekin" };
 
 	public const string BUNDLE_VERSION = "1.0";
 	public const string AN_STORE_URL = "market://details?id=com.example.goldfish";

@@ -13,7 +13,7 @@ public class PlayerSelectPanel : MonoBehaviour
 		if( typeId > 0 )
 		{
 			DialogManager.Instance.SetLabel( Define.NORMAL_DIALOG_SELECT_TEXT_1, Define.NORMAL_DIALOG_SELECT_TEXT_2, Define.NORMAL_DIALOG_SELECT_TEXT_3 );
-			DialogManager.Instance.ShowSelectDialog( isLangJa ? "その" + Define.DEFAULA_PLAYE_NAME + "でよろしいですか？" : "Are you sure you want to keep this " + Define.DEFAULA_PLAYE_NAME + "?", ( bool result ) =>
+			DialogManager.Instance.ShowSelectDialog( isLangJa ? "その" + Define.DEFAULT_PLAYER_NAME + "でよろしいですか？" : "Are you sure you want to keep this " + Define.DEFAULT_PLAYER_NAME + "?", ( bool result ) =>
 	        {
 	            if( result )
 	            {

@@ -21,11 +21,11 @@ public class WaterManager : MonoBehaviour
 
 	public void changeWater()
 	{
-		SetWaterCleen();
+		SetWaterClean();
 		FindObjectOfType<AppManager>().state = AppManager.STATE.WATER_CHANGE_END;
 	}
 
-	public void SetWaterCleen()
+	public void SetWaterClean()
 	{
 		SavedTime.Set(changeTimeSaveKey, DateTime.UtcNow);
 		updateWaterColor();
