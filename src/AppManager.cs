@@ -391,31 +391,31 @@ public class AppManager : MonoBehaviour
         // 1, 2… with no gaps and never exceed 3.
         int index = 0;
 
-        double secKey = foodManager.getHungryNoticeSeconds();
+        double seconds = foodManager.getHungryNoticeSeconds();
         // A value of zero or less is skipped, so no notification is scheduled for that reminder.
-        if (secKey > 0)
+        if (seconds > 0)
         {
-            string mesKey = isLangJa ? playerName + "が餌を欲しがっています。" : playerName + " requests to feed.";
-            Notification.RegisterLocalNotification(index++, secKey, mesKey);
+            string message = isLangJa ? playerName + "が餌を欲しがっています。" : playerName + " requests to feed.";
+            Notification.RegisterLocalNotification(index++, seconds, message);
         }
-        secKey = foodManager.getNearDeathHungryNoticeSeconds();
-        if (secKey > 0)
+        seconds = foodManager.getNearDeathHungryNoticeSeconds();
+        if (seconds > 0)
         {
-            string mesKey = isLangJa ? "急いで餌をあげてください！　" + playerName + "が死んでしまいそうです！" : "Feed now! " + playerName + " is dying!";
-            Notification.RegisterLocalNotification(index++, secKey, mesKey);
+            string message = isLangJa ? "急いで餌をあげてください！　" + playerName + "が死んでしまいそうです！" : "Feed now! " + playerName + " is dying!";
+            Notification.RegisterLocalNotification(index++, seconds, message);
         }
 
-        secKey = waterManager.getHalfWaterQualitySeconds();
-        if (secKey > 0)
+        seconds = waterManager.getHalfWaterQualitySeconds();
+        if (seconds > 0)
         {
-            string mesKey = isLangJa ? "水が汚れてきました。" + playerName + "が水を交換してほしそうにしています。" : "Water quality has become worse. " + playerName + " requests to change the water.";
-            Notification.RegisterLocalNotification(index++, secKey, mesKey);
+            string message = isLangJa ? "水が汚れてきました。" + playerName + "が水を交換してほしそうにしています。" : "Water quality has become worse. " + playerName + " requests to change the water.";
+            Notification.RegisterLocalNotification(index++, seconds, message);
         }
-        secKey = waterManager.getNearDeathWaterQualitySeconds();
-        if (secKey > 0)
+        seconds = waterManager.getNearDeathWaterQualitySeconds();
+        if (seconds > 0)
         {
-            string mesKey = isLangJa ? "急いで水を交換してあげてください！　" + playerName + "が死んでしまいそうです！" : "Change the water now! " + playerName + " is dying!";
-            Notification.RegisterLocalNotification(index++, secKey, mesKey);
+            string message = isLangJa ? "急いで水を交換してあげてください！　" + playerName + "が死んでしまいそうです！" : "Change the water now! " + playerName + " is dying!";
+            Notification.RegisterLocalNotification(index++, seconds, message);
         }
     }
 }
