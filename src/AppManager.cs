@@ -281,11 +281,7 @@ public class AppManager : MonoBehaviour
                 if (result == true)
                 {
                     PlayerPrefs.SetInt(reviewFlagName, 1);
-                    string url = string.Empty;
-
-                    url = Define.AN_STORE_URL;
-
-                    Application.OpenURL(url);
+                    Application.OpenURL(Define.AN_STORE_URL);
                 }
             }
         );
